@@ -1,0 +1,10 @@
+using UnityEngine;
+
+/// <summary>
+/// Holds an EasyRoads3D terrain id string.
+/// </summary>
+public class EasyRoads3DTerrainID : MonoBehaviour {
+
+    public string terrainid;
+
+}
