@@ -68,9 +68,9 @@ public class AICarScript : MonoBehaviour {
     }
 
     void Move() {
-        // The integer part 2 * 22 / 7 evaluates to 6, not about 6.28, before the float factors
-        // apply; radius 0.5 at 500 rpm gives 6 * 0.5 * 500 * 60 / 1000 = 90.
-        currentSpeed = 2 * 22 / 7 * WheelRL.radius * WheelRL.rpm * 60 / 1000;
+        // 2 * 22 / 7f is 2 pi as a float, about 6.29, so the wheel's circumference times rpm
+        // gives km/h; radius 0.5 at 500 rpm gives about 94.
+        currentSpeed = 2 * 22 / 7f * WheelRL.radius * WheelRL.rpm * 60 / 1000;
         currentSpeed = Mathf.Round(currentSpeed);
 
         // Above topSpeed the drive torque is cut and a light brake of decellarationSpeed is

@@ -46,8 +46,7 @@ public class Banner : MonoBehaviour {
     }
 
     public void OpenUrl() {
-        // A null url also passes this check.
-        if (url != string.Empty)
+        if (!string.IsNullOrEmpty(url))
         {
             Application.OpenURL(url);
         }
