@@ -74,14 +74,14 @@ public class AICarScript : MonoBehaviour {
         currentSpeed = Mathf.Round(currentSpeed);
 
         // Above topSpeed the drive torque is cut and a light brake of decellarationSpeed is
-        // applied instead.
-        if (currentSpeed <= topSpeed) {
+        // applied instead; while braking for an obstacle both are left alone.
+        if (currentSpeed <= topSpeed && !isBreaking) {
             WheelRL.motorTorque = maxTorque;
             WheelRR.motorTorque = maxTorque;
             WheelRL.brakeTorque = 0;
             WheelRR.brakeTorque = 0;
         }
-        else {
+        else if (!isBreaking) {
             WheelRL.motorTorque = 0;
             WheelRR.motorTorque = 0;
             WheelRL.brakeTorque = decellarationSpeed;
@@ -91,6 +91,7 @@ public class AICarScript : MonoBehaviour {
 
     void OnTriggerStay(Collider other) {
         if (other.tag == "obstacle") {
+            isBreaking = true;
             // Both branches apply the same full brake, so minCarSpeed has no effect here.
             float speed = currentSpeed;
             if (speed >= minCarSpeed) {
@@ -109,6 +110,7 @@ public class AICarScript : MonoBehaviour {
     /// </summary>
     void OnTriggerExit(Collider other) {
         if (other.tag == "obstacle") {
+            isBreaking = false;
             WheelRR.brakeTorque = 0;
             WheelRL.brakeTorque = 0;
         }

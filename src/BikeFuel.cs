@@ -48,16 +48,16 @@ public class BikeFuel : MonoBehaviour {
 	void Update () {
 
         // The UI texts may not exist at Start, so they are looked up again while missing.
-        if (findKilometerText == null) {
+        if (kilometersText == null) {
             findKilometerText = GameObject.Find("KilometersText");
-            kilometersText = findKilometerText.GetComponent<UnityEngine.UI.Text>();
+            if (findKilometerText) { kilometersText = findKilometerText.GetComponent<UnityEngine.UI.Text>(); }
         }
 
-        if (findStarsText == null) {
+        if (starsText == null) {
             findStarsText = GameObject.Find("starsText");
-            starsText = findStarsText.GetComponent<UnityEngine.UI.Text>();
+            if (findStarsText) { starsText = findStarsText.GetComponent<UnityEngine.UI.Text>(); }
         }
-        starsText.text = starsCollected.ToString();
+        if (starsText) { starsText.text = starsCollected.ToString(); }
 		vehicleSpeed = PlayerInfo.speed;
 		Debug.Log (vehicleSpeed.ToString());
 

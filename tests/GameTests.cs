@@ -48,8 +48,9 @@ public class GameTests : IDisposable {
 
     [Fact]
     public void AiCarBrakesInAnObstacleAndReleasesOnLeaving() {
-        Assert.Contains("brakeTorque=3000", Run("frames 1", "trigger AICar OnTriggerStay Obstacle", "inspect WheelRL"));
+        Assert.Contains("brakeTorque=3000", Run("frames 1", "trigger AICar OnTriggerStay Obstacle", "frames 1", "inspect WheelRL"));
         Assert.Contains("brakeTorque=0", Run("trigger AICar OnTriggerExit Obstacle", "inspect WheelRL"));
+        Assert.Contains("motorTorque=0 brakeTorque=10", Run("rpm WheelRL 1000", "frames 1", "inspect WheelRL"));
     }
 
     [Fact]
@@ -86,6 +87,12 @@ public class GameTests : IDisposable {
         Assert.Contains("Text KilometersText: 3.50  KM", output);
         Assert.Contains("Text starsText: 3", output);
         Assert.Contains("Star1 active=False", output);
+        foreach (string absent in new[] { "KilometersText", "starsText" }) {
+            Runtime.Reset();
+            Host.Build();
+            GameObject.Find(absent).SetActive(false);
+            Assert.Contains(absent == "starsText" ? "Text KilometersText: 3.50  KM" : "Text starsText: 3", Run("frames 2", "screen"));
+        }
     }
 
     [Theory]
