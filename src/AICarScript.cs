@@ -93,8 +93,7 @@ public class AICarScript : MonoBehaviour {
         if (other.tag == "obstacle") {
             isBreaking = true;
             // Both branches apply the same full brake, so minCarSpeed has no effect here.
-            float speed = currentSpeed;
-            if (speed >= minCarSpeed) {
+            if (currentSpeed >= minCarSpeed) {
                 WheelRR.brakeTorque = maxBreakTorque;
                 WheelRL.brakeTorque = maxBreakTorque;
             }

@@ -21,8 +21,7 @@ public class PoliceLights : MonoBehaviour {
 	void Update () {
 	
 		// With sound off, all lights are forced dark and the flashing stops.
-		bool sound = PlayerInfo.soundOnn;
-		if (sound == false) {
+		if (PlayerInfo.soundOnn == false) {
 			if (light.intensity > 0 || leftLight.intensity > 0) {
 				light.intensity = 0;
 				secondLight.light.intensity = 0;
