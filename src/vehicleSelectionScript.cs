@@ -171,7 +171,7 @@ public class vehicleSelectionScript : MonoBehaviour {
     public void vehicleZero() {
         vehicleIndex = 0;
         Debug.Log("m in 0");
-        if (currentVehicle != 0) {
+        if (currentVehicle != vehicleIndex) {
           if (vehicleIndex <= unlockedVehicles){
                 DestroyImmediate(findVehicle);
                 DestroyImmediate(findCamera);
@@ -194,7 +194,7 @@ public class vehicleSelectionScript : MonoBehaviour {
     public void vehicleOne() {
         vehicleIndex = 1;
         Debug.Log("m in 0");
-        if (currentVehicle != 1) {
+        if (currentVehicle != vehicleIndex) {
             if (vehicleIndex <= unlockedVehicles){
                 DestroyImmediate(findVehicle);
                 DestroyImmediate(findCamera);
@@ -216,7 +216,7 @@ public class vehicleSelectionScript : MonoBehaviour {
 
     public void vehicleTwo() {
         vehicleIndex = 2;
-        if (currentVehicle != 2) {
+        if (currentVehicle != vehicleIndex) {
             if (vehicleIndex <= unlockedVehicles){
                 DestroyImmediate(findVehicle);
                 DestroyImmediate(findCamera);
@@ -238,7 +238,7 @@ public class vehicleSelectionScript : MonoBehaviour {
 
     public void vehicleThree() {
         vehicleIndex = 3;
-        if (currentVehicle != 3) {
+        if (currentVehicle != vehicleIndex) {
                 if(vehicleIndex <= unlockedVehicles){
                 DestroyImmediate(findVehicle);
                 DestroyImmediate(findCamera);
@@ -260,7 +260,7 @@ public class vehicleSelectionScript : MonoBehaviour {
 
     public void vehicleFour() {
         vehicleIndex = 4;
-        if (currentVehicle != 4) {
+        if (currentVehicle != vehicleIndex) {
             if (vehicleIndex <= unlockedVehicles){
                 DestroyImmediate(findVehicle);
                 DestroyImmediate(findCamera);
