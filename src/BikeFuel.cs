@@ -8,7 +8,7 @@ public class BikeFuel : MonoBehaviour {
 
 	public Texture2D shiftGUI;
 	public Texture2D barShiftGUI;
-	private float powerShift = 100.0f;
+	private float fuel = 100.0f;
 	int gearst;
 	GameObject vehicleSelection;
 	vehicleSelectionScript script;
@@ -95,16 +95,16 @@ public class BikeFuel : MonoBehaviour {
         }
 		// Fuel drains one unit per second while speed is above 1, so a full 100 lasts about 100
 		// seconds of driving.
-		if(vehicleSpeed > 1 && powerShift > 0){
-			powerShift-= Time.deltaTime;
-			if(powerShift % 2 == 0){
-				powerShift-=2.0f;
+		if(vehicleSpeed > 1 && fuel > 0){
+			fuel-= Time.deltaTime;
+			if(fuel % 2 == 0){
+				fuel-=2.0f;
 			}
 		}
 		// Below 1 the tank refills at once and the selection script is told to run the refuel
 		// sequence.
-		if (powerShift < 1.0f) {
-			powerShift = 100.0f;
+		if (fuel < 1.0f) {
+			fuel = 100.0f;
 			vehicleSelectionScript.bikeFuel = true;
 		}
 
@@ -127,6 +127,6 @@ public class BikeFuel : MonoBehaviour {
 	void OnGUI(){
 		GUI.DrawTexture(new Rect(Screen.width-350,Screen.height-70, 148,50), shiftGUI);
 		// The bar width in pixels equals the fuel amount, 0 to 100.
-		GUI.DrawTexture(new Rect(Screen.width-314,Screen.height-49,powerShift,25), barShiftGUI);
+		GUI.DrawTexture(new Rect(Screen.width-314,Screen.height-49,fuel,25), barShiftGUI);
 	}
 }
