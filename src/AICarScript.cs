@@ -73,15 +73,18 @@ public class AICarScript : MonoBehaviour {
         currentSpeed = 2 * 22 / 7f * WheelRL.radius * WheelRL.rpm * 60 / 1000;
         currentSpeed = Mathf.Round(currentSpeed);
 
+        // While braking for an obstacle the torques are left alone.
+        if (isBreaking) { return; }
+
         // Above topSpeed the drive torque is cut and a light brake of decellarationSpeed is
-        // applied instead; while braking for an obstacle both are left alone.
-        if (currentSpeed <= topSpeed && !isBreaking) {
+        // applied instead.
+        if (currentSpeed <= topSpeed) {
             WheelRL.motorTorque = maxTorque;
             WheelRR.motorTorque = maxTorque;
             WheelRL.brakeTorque = 0;
             WheelRR.brakeTorque = 0;
         }
-        else if (!isBreaking) {
+        else {
             WheelRL.motorTorque = 0;
             WheelRR.motorTorque = 0;
             WheelRL.brakeTorque = decellarationSpeed;
