@@ -123,13 +123,9 @@ namespace UnityEngine {
         public Transform parent {
             get => parentTransform;
             set {
-                Vector3 p = position;
-                Quaternion r = rotation;
                 parentTransform?.children.Remove(this);
                 parentTransform = value;
                 value?.children.Add(this);
-                position = p;
-                rotation = r;
             }
         }
 
